@@ -1,0 +1,10 @@
+namespace LanroDex
+{
+    public partial class Error
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::Ext.Net.ResourceManager ResourceManager1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::Ext.Net.Window Window1;
+    }
+}
