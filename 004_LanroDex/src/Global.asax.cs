@@ -1,5 +1,7 @@
 using System;
 using System.Web;
+using Log;
+using SipManager;
 
 namespace LanroDex
 {
@@ -7,6 +9,16 @@ namespace LanroDex
     {
         protected void Application_Start(object sender, EventArgs e)
         {
+            // 注册失败只记入错误日志，网站照常服务
+            try
+            {
+                SipSettingsInstance.Instance.LoadFromInitParams();
+                Sip.RegisterSip();
+            }
+            catch (Exception ex)
+            {
+                LogManager.WriteErrorLog(ex);
+            }
         }
 
         protected void Session_Start(object sender, EventArgs e)
