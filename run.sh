@@ -90,25 +90,20 @@ EOF
 }
 
 case "${1:-}" in
-    test)
-        install
-        dotnet build LanroDex.slnx
-        database
-        registrar
-        site
-        dotnet test tests/LanroDex.Tests.csproj --no-build
-        ;;
-    start)
-        install
-        dotnet build LanroDex.slnx
-        database
-        registrar
-        site
-        echo "LanroDex: http://127.0.0.1:8080/Login.aspx (Ctrl-C stops it)"
-        wait
-        ;;
+    test | start) ;;
     *)
         echo "usage: bash run.sh test|start" >&2
         exit 2
         ;;
 esac
+install
+dotnet build LanroDex.slnx
+database
+registrar
+site
+if [ "$1" = test ]; then
+    dotnet test tests/LanroDex.Tests.csproj --no-build
+else
+    echo "LanroDex: http://127.0.0.1:8080/Login.aspx (Ctrl-C stops it)"
+    wait
+fi

@@ -131,7 +131,7 @@ namespace Independentsoft.Sip
             {
                 foreach (string line in request.Lines)
                 {
-                    if (line.StartsWith(name + ":", StringComparison.OrdinalIgnoreCase)) response.Append(line).Append("\r\n");
+                    if (IsHeader(line, name)) response.Append(line).Append("\r\n");
                 }
             }
             response.Append("Content-Length: 0\r\n\r\n");
@@ -195,9 +195,14 @@ namespace Independentsoft.Sip
         {
             foreach (string line in lines)
             {
-                if (line.StartsWith(name + ":", StringComparison.OrdinalIgnoreCase)) return line.Substring(name.Length + 1).Trim();
+                if (IsHeader(line, name)) return line.Substring(name.Length + 1).Trim();
             }
             return null;
+        }
+
+        private static bool IsHeader(string line, string name)
+        {
+            return line.StartsWith(name + ":", StringComparison.OrdinalIgnoreCase);
         }
 
         private static string Md5(string text)
