@@ -55,6 +55,15 @@ namespace LanroDex.Tests
         }
 
         [Fact]
+        public void SetValues_BlankNullableNumber_StoresNull()
+        {
+            Record record = new Record { Count = 7 };
+            Form(new TextField { ID = "txtCount", Text = " " }).SetValues(record);
+
+            Assert.Null(record.Count);
+        }
+
+        [Fact]
         public void SetValues_EmptyDateField_NullsNullableAndKeepsNonNullable()
         {
             DateTime created = new DateTime(2024, 3, 5);

@@ -13,7 +13,7 @@ namespace Common.Ext
     {
         /// <summary>
         /// Reads field text back into t. Fields that are not text-based or date fields leave value
-        /// empty, so conversion of non-string types then throws.
+        /// empty, which stores null in a nullable property and throws for other non-string types.
         /// </summary>
         public static void SetValues<T>(this System.Web.UI.Control userControl, T t)
         {
@@ -59,10 +59,10 @@ namespace Common.Ext
                             {
                                 if (pi.PropertyType.IsGenericType && pi.PropertyType.GetGenericTypeDefinition() == typeof(System.Nullable<>))
                                 {
-                                    // This exact text is treated as no date and stored as null;
+                                    // Empty text, and this exact text for a date, are stored as null;
                                     // any other formatting of the minimum date is converted as
                                     // usual.
-                                    if (pi.PropertyType.GetGenericArguments()[0].Equals(typeof(DateTime)) && value=="0001/1/1 0:00:00")
+                                    if (value == string.Empty || pi.PropertyType.GetGenericArguments()[0].Equals(typeof(DateTime)) && value=="0001/1/1 0:00:00")
                                         pi.SetValue(t, null, null);
                                     else
                                         pi.SetValue(t, Convert.ChangeType(value, pi.PropertyType.GetGenericArguments()[0]), null);
