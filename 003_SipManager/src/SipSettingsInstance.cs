@@ -114,8 +114,14 @@ namespace SipManager
             // Replaces the shared Instance with a new object, so this object keeps its old values
             // and callers must read Instance again. If the file holds no SipSettingsInstance,
             // Instance becomes null and the next read builds an empty one.
-            instance = xml.Deserialize(fs) as SipSettingsInstance;
-            fs.Close();
+            try
+            {
+                instance = xml.Deserialize(fs) as SipSettingsInstance;
+            }
+            finally
+            {
+                fs.Close();
+            }
         }
         /// <summary>
         /// 保存配置文件
