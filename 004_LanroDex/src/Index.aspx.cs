@@ -30,7 +30,7 @@ namespace LanroDex
             if (!IsPostBack)
             {
                 //加载Left Tree
-                #region 测试
+                #region IT部
                 var tp1 = new TreePanel
                 {
                     AutoScroll = true,
@@ -116,8 +116,7 @@ namespace LanroDex
 
                 }
                 };
-                Component tp1Component = tp1;
-                pnlLeft.Items.Add(tp1Component);
+                pnlLeft.Items.Add(tp1);
                 #endregion
                 #region 财务部
                 var tp2 = new TreePanel
@@ -157,8 +156,7 @@ namespace LanroDex
                         }
                     }
                 };
-                Component tp2Component = tp2;
-                pnlLeft.Items.Add(tp2Component);
+                pnlLeft.Items.Add(tp2);
                 #endregion
 
                 #region 采购部
@@ -199,8 +197,7 @@ namespace LanroDex
                         }
                     }
                 };
-                Component tp3Component = tp3;
-                pnlLeft.Items.Add(tp3Component);
+                pnlLeft.Items.Add(tp3);
                 #endregion
 
                 #region 销售部
@@ -241,8 +238,7 @@ namespace LanroDex
                         }
                     }
                 };
-                Component tp4Component = tp4;
-                pnlLeft.Items.Add(tp4Component);
+                pnlLeft.Items.Add(tp4);
                 #endregion
 
                 #region 人事部
@@ -283,8 +279,7 @@ namespace LanroDex
                         }
                     }
                 };
-                Component tp5Component = tp5;
-                pnlLeft.Items.Add(tp5Component);
+                pnlLeft.Items.Add(tp5);
                 #endregion
 
                 #region 行政部
@@ -325,8 +320,7 @@ namespace LanroDex
                         }
                     }
                 };
-                Component tp6Component = tp6;
-                pnlLeft.Items.Add(tp6Component);
+                pnlLeft.Items.Add(tp6);
                 #endregion
                 foreach (Component c in pnlLeft.Items)//给点击加连接事件
                 {
