@@ -78,17 +78,17 @@ namespace Log
         /// <summary>
         /// An empty prefix leaves file names as just the log type.
         /// </summary>
-        private static string _logFielPrefix = string.Empty;
+        private static string _logFilePrefix = string.Empty;
         /// <summary>
         /// 日志文件前缀
         /// </summary>
-        public static string LogFielPrefix
+        public static string LogFilePrefix
         {
             get
             {
-                return _logFielPrefix;
+                return _logFilePrefix;
             }
-            set { _logFielPrefix = value; }
+            set { _logFilePrefix = value; }
         }
         #endregion
 
@@ -213,7 +213,7 @@ namespace Log
                 lock (obj)
                 {
                     StringBuilder sb = new StringBuilder();
-                    sb.Append(LogPath).Append(LogFielPrefix).Append(logFile).Append(".Log");
+                    sb.Append(LogPath).Append(LogFilePrefix).Append(logFile).Append(".Log");
                     // File.AppendText creates the file if needed and appends otherwise. The name
                     // follows the pattern folder + prefix + type + ".Log", for example "Error.Log"
                     // when the prefix is empty.

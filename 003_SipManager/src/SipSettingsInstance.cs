@@ -45,11 +45,11 @@ namespace SipManager
         /// <summary>
         /// 链路协议
         /// </summary>
-        private ProtocolType protcol;
+        private ProtocolType protocol;
         public ProtocolType Protocol
         {
-            get { return protcol; }
-            set { protcol = value; }
+            get { return protocol; }
+            set { protocol = value; }
         }
         /// <summary>
         /// 用户名
